@@ -81,9 +81,9 @@ public class DialogController : MonoBehaviour{
             return;
         }
 
-        string[] SynceKString = nextLine.Split('=');
+        string[] SynceKString = nextLine.Split('=', 2);
         string key = SynceKString[0].Trim();
-        // A line with no '=' makes this index throw; text after a second '=' is dropped.
+        // A line with no '=' makes this index throw; the text keeps any further '='.
         string text = SynceKString[1].Trim();
 
 

@@ -71,11 +71,11 @@ public class GameController : MonoBehaviour
     }
 
     /// <summary>
-    /// Starts the action for the new state, then records it; the state is set after SetupDialog, so
-    /// a dialog whose file is missing changes state recursively and is then overwritten by the
-    /// older state.
+    /// Records the new state, then starts its action; the state is set before SetupDialog, so a
+    /// dialog whose file is missing moves on from the new state.
     /// </summary>
     public void ChangeToState(EGameState newState){
+        GameController.state = newState;
         switch(newState){
             case EGameState.STARTING_DIALOG:
                 SetupDialog(this.startingDialogFile);
@@ -104,8 +104,6 @@ public class GameController : MonoBehaviour
                 SceneManager.LoadScene("StartScene");
                 break;
         }
-
-        GameController.state = newState;
     }
 
     /// <summary>

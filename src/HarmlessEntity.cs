@@ -21,6 +21,9 @@ public class HarmlessEntity : MonoBehaviour, IEnemy {
     Vector3 startPos;
 
     public void ReceiveDamage(float damage) {
+        // A dead creature takes no further hits, so its death is counted once.
+        if(health.IsDepleted)
+            return;
         health.TakeDamage(damage);
 
         Vector3 fleeDirection = transform.position - PlayerControls.player.transform.position;
@@ -34,8 +37,6 @@ public class HarmlessEntity : MonoBehaviour, IEnemy {
         }
 
         if(health.IsDepleted) {
-            // Each further hit after death runs this block again, counting the same death more
-            // than once.
             HarmlessEntityManager.inst.EnemyDied();
             PlayerControls.player.hp.Heal(healOnDeath);
 

@@ -1,0 +1,8 @@
+/// <summary>
+/// The side a projectile hurts.
+/// </summary>
+public enum EOType
+{
+    PLAYER,
+    ENEMY
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Anything the player's slash and projectiles can hurt.
+/// </summary>
+public interface IEnemy
+{
+    void ReceiveDamage(float damage);
+    void DetectPlayer(float detectionRadius);
+    void Attack();
+}
