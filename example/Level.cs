@@ -167,7 +167,7 @@ public static class Level
     {
         var enemy = Make(name, null, x, y, "archer");
         enemy.AddComponent<BoxCollider2D>();
-        enemy.AddComponent<NavMeshAgent>();
+        enemy.AddComponent<NavMeshAgent>().stoppingDistance = 0.05f;
         var ai = enemy.AddComponent<AIMovement>();
         ai.name = field;
         ai.MaxHP = maxHp;

@@ -62,10 +62,11 @@ namespace UnityEngine
 
 namespace UnityEngine.AI
 {
-    /// <summary>Walks straight toward its destination at its speed while enabled and updatePosition is set.</summary>
+    /// <summary>Walks straight toward its destination at its speed while enabled and updatePosition is set,
+    /// halting stoppingDistance short of it.</summary>
     public class NavMeshAgent : Behaviour
     {
-        public float speed = 3.5f;
+        public float speed = 3.5f, stoppingDistance;
         public bool updatePosition = true, updateRotation = true, updateUpAxis = true;
         Vector3? destination;
 
@@ -79,8 +80,8 @@ namespace UnityEngine.AI
 
         internal void Move()
         {
-            if (!enabled || !updatePosition || destination == null) return;
-            var step = Math.Min(speed * Time.deltaTime, remainingDistance);
+            if (!enabled || !updatePosition || remainingDistance <= stoppingDistance) return;
+            var step = Math.Min(speed * Time.deltaTime, remainingDistance - stoppingDistance);
             transform.position += ((Vector3)(Vector2)(destination.Value - transform.position)).normalized * step;
         }
     }
