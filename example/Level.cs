@@ -8,7 +8,8 @@ using UnityEngine.UI;
 /// <summary>
 /// Does the Unity editor's part: builds the level's objects and components and sets what the scene
 /// would set in the inspector, prefabs kept inactive. The player stands at the origin; an archer east
-/// of it behind the reach of a wall, the boss north, three creatures west, the exit (inactive) south.
+/// of it with a wall to the archer's north-west, the boss north, three creatures west, the exit
+/// (inactive) south.
 /// </summary>
 public static class Level
 {

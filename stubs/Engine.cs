@@ -20,7 +20,9 @@ namespace UnityEngine
         /// <summary>Unloads everything and restarts the clocks, for a new scene.</summary>
         public static void Reset()
         {
-            foreach (var list in new System.Collections.IList[] { objects, coroutines, doomed }) list.Clear();
+            objects.Clear();
+            coroutines.Clear();
+            doomed.Clear();
             awoken.Clear();
             started.Clear();
             touching.Clear();
@@ -105,7 +107,6 @@ namespace UnityEngine
 
         static void Enter(Collider2D self, Collider2D other)
         {
-            if (!self.enabled || !other.enabled || !self.gameObject.activeInHierarchy) return;
             foreach (var b in self.gameObject.components.OfType<MonoBehaviour>().ToList()) Send(b, "OnTriggerEnter2D", other);
         }
     }
