@@ -42,14 +42,14 @@ namespace UnityEngine
             realtime += FrameTime;
             Time.deltaTime = FrameTime * Time.timeScale;
             Time.time += Time.deltaTime;
-            foreach (var b in Behaviours().Where(awoken.Add).ToList()) Send(b, "Awake");
-            foreach (var b in Behaviours().Where(awoken.Contains)) if (b.enabled && b.gameObject.activeInHierarchy && started.Add(b)) Send(b, "Start");
+            foreach (var b in All<MonoBehaviour>().Where(awoken.Add).ToList()) Send(b, "Awake");
+            foreach (var b in All<MonoBehaviour>().Where(awoken.Contains)) if (b.enabled && b.gameObject.activeInHierarchy && started.Add(b)) Send(b, "Start");
             if (Time.deltaTime > 0)
             {
-                foreach (var b in Behaviours()) if (Running(b)) Send(b, "FixedUpdate");
+                foreach (var b in All<MonoBehaviour>()) if (Running(b)) Send(b, "FixedUpdate");
                 Physics();
             }
-            foreach (var b in Behaviours()) if (Running(b)) Send(b, "Update");
+            foreach (var b in All<MonoBehaviour>()) if (Running(b)) Send(b, "Update");
             foreach (var agent in All<AI.NavMeshAgent>()) agent.Move();
             foreach (var c in coroutines.ToList()) if (!Guard(() => c.Step())) coroutines.Remove(c);
             foreach (var d in doomed.Where(d => d.at <= Time.time).ToList())
@@ -71,8 +71,7 @@ namespace UnityEngine
             objects.Remove(target);
         }
 
-        internal static IEnumerable<T> All<T>() => objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<T>()).ToList();
-        static List<MonoBehaviour> Behaviours() => All<MonoBehaviour>().ToList();
+        internal static List<T> All<T>() => objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<T>()).ToList();
         static bool Running(MonoBehaviour b) => b.enabled && b.gameObject.activeInHierarchy && started.Contains(b);
 
         /// <summary>Calls the named message, private ones too; an exception is logged and the frame goes on, as in Unity.</summary>
