@@ -97,11 +97,11 @@ public class AIMovement : BaseEnemy, IEnemy
     }
 
     /// <summary>
-    /// Realtime wait, so this cooldown keeps running while the game is paused with timeScale 0.
+    /// Scaled wait, so this cooldown stops while the game is paused with timeScale 0.
     /// </summary>
     private IEnumerator ShootCooldown(){
         ableToShoot = false;
-        yield return new WaitForSecondsRealtime(shotCooldown);
+        yield return new WaitForSeconds(shotCooldown);
         ableToShoot = true;
     }
 

@@ -66,7 +66,9 @@ public class GameController : MonoBehaviour
     }
 
     public void Resume(){
-        UnpauseGame();
+        // A dialog keeps the game paused until it ends.
+        if(state == EGameState.FIRST_TEST)
+            UnpauseGame();
         pauseMenu.SetActive(false);
     }
 

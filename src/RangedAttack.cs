@@ -25,7 +25,9 @@ public class RangedAttack : MonoBehaviour {
         // Cooldown ties the attack rate to cd.duration in scaled time.
         if(cd.IsReady()){
             cd.Set();
-            PlayerControls.player.AbilityInProgress = true;
+            // Only the player's own shot, at enemies, blocks the player's other abilities.
+            if(targetType == EOType.ENEMY)
+                PlayerControls.player.AbilityInProgress = true;
             StartCoroutine(AttackCoroutine(targetType));
         }
     }
@@ -44,10 +46,11 @@ public class RangedAttack : MonoBehaviour {
         result.Setup(dmg, speed, targetType);
         result.transform.position = shootPoint.position;
         
-        // Aim uses the mouse position at release, not at the key press.
-        Vector3 mousePos = cam.ScreenToWorldPoint(Input.mousePosition);
-        mousePos.z = 0f;
-        Vector3 aimDirection = mousePos - shootPoint.position;
+        // Aim uses the mouse position at release, not at the key press; a shot at the player aims at
+        // the player.
+        Vector3 aimPoint = targetType == EOType.PLAYER ? PlayerControls.player.transform.position : cam.ScreenToWorldPoint(Input.mousePosition);
+        aimPoint.z = 0f;
+        Vector3 aimDirection = aimPoint - shootPoint.position;
 
         float angle = Mathf.Atan2(aimDirection.y, aimDirection.x) * Mathf.Rad2Deg;
         result.transform.rotation = Quaternion.AngleAxis(angle, Vector3.forward);
@@ -56,7 +59,8 @@ public class RangedAttack : MonoBehaviour {
         
         staticWeapon.SetActive(true);
         animator.gameObject.SetActive(false);
-        PlayerControls.player.AbilityInProgress = false;
+        if(targetType == EOType.ENEMY)
+            PlayerControls.player.AbilityInProgress = false;
     }
     
 }

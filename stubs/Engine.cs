@@ -15,7 +15,6 @@ namespace UnityEngine
         static readonly HashSet<MonoBehaviour> awoken = new HashSet<MonoBehaviour>(), started = new HashSet<MonoBehaviour>();
         static readonly List<(GameObject target, float at)> doomed = new List<(GameObject, float)>();
         static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
-        internal static float realtime;
 
         /// <summary>Unloads everything and restarts the clocks, for a new scene.</summary>
         public static void Reset()
@@ -26,7 +25,7 @@ namespace UnityEngine
             awoken.Clear();
             started.Clear();
             touching.Clear();
-            realtime = Time.time = 0f;
+            Time.time = 0f;
             Time.timeScale = 1f;
             SceneManagement.SceneManager.loadedScene = null;
             Input.Clear();
@@ -39,7 +38,6 @@ namespace UnityEngine
 
         public static void Frame()
         {
-            realtime += FrameTime;
             Time.deltaTime = FrameTime * Time.timeScale;
             Time.time += Time.deltaTime;
             foreach (var b in All<MonoBehaviour>().Where(awoken.Add).ToList()) Send(b, "Awake");

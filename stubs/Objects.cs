@@ -144,7 +144,6 @@ namespace UnityEngine
         {
             if (!owner.gameObject) return false;
             if (routine.Current is WaitForSeconds wait && Time.time < wait.until) return true;
-            if (routine.Current is WaitForSecondsRealtime realtime && Engine.realtime < realtime.until) return true;
             return routine.MoveNext();
         }
     }
@@ -153,12 +152,6 @@ namespace UnityEngine
     {
         internal readonly float until;
         public WaitForSeconds(float seconds) => until = Time.time + seconds;
-    }
-
-    public sealed class WaitForSecondsRealtime
-    {
-        internal readonly float until;
-        public WaitForSecondsRealtime(float seconds) => until = Engine.realtime + seconds;
     }
 
     public class Transform : Component

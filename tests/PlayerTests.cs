@@ -82,8 +82,7 @@ public class PlayerTests
     public void DeflectTurnsAnEnemyShotAgainstEnemies()
     {
         Play.Start(projectileTest: true);
-        // The turret's RangedAttack also marks the player's AbilityInProgress while it winds up.
-        Assert.True(Play.Until(() => Play.Projectiles.Any(p => p.transform.position.x < 1.3f) && !PlayerControls.player.AbilityInProgress));
+        Assert.True(Play.Until(() => Play.Projectiles.Any(p => p.transform.position.x < 1.3f)));
         Play.Press(KeyCode.Q);
         var shot = Play.Projectiles.OrderBy(p => p.transform.position.x).First();
         Engine.Frame();
@@ -127,13 +126,15 @@ public class PlayerTests
     }
 
     [Fact]
-    public void TurretFiresEveryAttackRateTowardTheMouse()
+    public void TurretFiresEveryAttackRateAtThePlayerAndLeavesItsAbilitiesFree()
     {
         Play.Start(projectileTest: true);
         Input.mousePosition = new Vector3(8f, -10f);
+        Assert.True(Play.Until(() => Play.Find("TurretRangedAnim")));
+        Play.Press(KeyCode.Mouse0);
+        Assert.True(PlayerControls.player.slash.slashArea.enabled);
         Assert.True(Play.Until(() => Play.Projectiles.Length == 1, 1.3f));
-        Assert.Equal(-0.995f, Play.Projectiles[0].transform.right.y, 2);
-        Input.mousePosition = Vector3.zero;
+        Assert.Equal(-1f, Play.Projectiles[0].transform.right.x, 2);
         Assert.False(Play.Until(() => Play.Projectiles.Length == 2, 0.8f));
         Assert.True(Play.Until(() => Play.Projectiles.Length == 2, 0.4f));
         Assert.True(Play.Until(() => Play.Health == 4f, 2f));

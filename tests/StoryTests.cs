@@ -49,7 +49,12 @@ public class StoryTests
     [Fact]
     public void PauseMenuStopsTimeAndItsButtonsResumeOrLeave()
     {
-        Play.Start();
+        Play.Start(skipDialog: false);
+        Play.Press(KeyCode.Escape);
+        Level.controller.Resume();
+        Assert.Equal(0f, Time.timeScale);
+        Play.SkipDialog();
+        Assert.Equal(1f, Time.timeScale);
         Input.Hold(KeyCode.W, true);
         Engine.Run(0.1f);
         var footsteps = Level.controller.playerMovement.footstepsSource;

@@ -17,6 +17,11 @@ public class WorldTests
         Play.Hold(0.1f, KeyCode.D);
         Engine.Run(3f);
         Assert.Equal(3f, Play.Health);
+        Engine.Run(0.5f);
+        Play.Press(KeyCode.Escape);
+        Engine.Run(1f);
+        Assert.Empty(Play.Projectiles);
+        Level.controller.Resume();
         Play.Hold(0.5f, KeyCode.W);
         var distance = Vector2.Distance(archer.position, Play.Player.position);
         Engine.Run(1f);
