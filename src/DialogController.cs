@@ -81,10 +81,10 @@ public class DialogController : MonoBehaviour{
             return;
         }
 
-        string[] SynceKString = nextLine.Split('=', 2);
-        string key = SynceKString[0].Trim();
+        string[] keyAndText = nextLine.Split('=', 2);
+        string key = keyAndText[0].Trim();
         // A line with no '=' makes this index throw; the text keeps any further '='.
-        string text = SynceKString[1].Trim();
+        string text = keyAndText[1].Trim();
 
 
         // An unknown speaker key throws KeyNotFoundException.
