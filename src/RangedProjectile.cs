@@ -4,12 +4,12 @@ using UnityEngine;
 using UnityEngine.Events;
 
 /// <summary>
-/// Travels along its right axis and damages only the side stored in t.
+/// Travels along its right axis and damages only the side stored in target.
 /// </summary>
 public class RangedProjectile : MonoBehaviour {
-    float d;
-    float s;
-    EOType t;
+    float damage;
+    float speed;
+    EOType target;
 
     public float lifetime;
 
@@ -20,18 +20,18 @@ public class RangedProjectile : MonoBehaviour {
     public UnityEvent onHit;
 
     public void Setup(float damage, float speed, EOType target) {
-        d = damage;
-        s = speed;
-        t = target;
+        this.damage = damage;
+        this.speed = speed;
+        this.target = target;
     }
 
     public void ChangeTarget(EOType newTarget){
-        t = newTarget;
+        target = newTarget;
     }
 
     public void Update() {
         Vector3 direction = transform.right;
-        transform.position += direction * s * Time.deltaTime;
+        transform.position += direction * speed * Time.deltaTime;
     }
 
     private void Awake() {
@@ -42,8 +42,8 @@ public class RangedProjectile : MonoBehaviour {
 
     private void OnTriggerEnter2D(Collider2D collision) {
         if(collision.TryGetComponent<PlayerControls>(out var player)) {
-            if(t == EOType.PLAYER){
-                player.RecieveDamage(d);
+            if(target == EOType.PLAYER){
+                player.RecieveDamage(damage);
                 if(onImpactSound != null){
                     AudioSource.PlayClipAtPoint(onImpactSound.clip, transform.position);
                 }
@@ -55,8 +55,8 @@ public class RangedProjectile : MonoBehaviour {
         }
         
         else if(collision.TryGetComponent<IEnemy>(out var enemy)) {
-            if(t == EOType.ENEMY){
-                enemy.ReceiveDamage(d);
+            if(target == EOType.ENEMY){
+                enemy.ReceiveDamage(damage);
                 if(onImpactSound != null){
                     AudioSource.PlayClipAtPoint(onImpactSound.clip, transform.position);
                 }
