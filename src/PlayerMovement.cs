@@ -7,7 +7,7 @@ public class PlayerMovement : MonoBehaviour
 {
     public float speed = 10f;
 
-    float up, right;
+    float horizontal, vertical;
     Rigidbody2D body;
 
     public GameObject footstepsSource;
@@ -33,10 +33,8 @@ public class PlayerMovement : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // The horizontal axis goes into up and the vertical into right, and they are used as x and
-        // y in that order.
-        up = Input.GetAxisRaw("Horizontal");
-        right = Input.GetAxisRaw("Vertical");
+        horizontal = Input.GetAxisRaw("Horizontal");
+        vertical = Input.GetAxisRaw("Vertical");
 
         // rotation of the weapon
         Vector3 mousePos = cam.ScreenToWorldPoint(Input.mousePosition);
@@ -50,7 +48,7 @@ public class PlayerMovement : MonoBehaviour
 
     private void FixedUpdate()
     {
-        if(up != 0 || right != 0)
+        if(horizontal != 0 || vertical != 0)
         {
             footstepsSource.SetActive(true);
         }
@@ -59,6 +57,6 @@ public class PlayerMovement : MonoBehaviour
             footstepsSource.SetActive(false);
         }
         // Normalized so diagonal movement is no faster than straight movement.
-        body.velocity = new Vector2 (up,right).normalized * this.speed;
+        body.velocity = new Vector2 (horizontal,vertical).normalized * this.speed;
     }
 }
