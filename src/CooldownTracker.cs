@@ -8,7 +8,7 @@ public class CooldownTracker
     /// <summary>
     /// Starts far in the past so the first IsReady call returns true.
     /// </summary>
-    private float lastUse = -1 * float.MaxValue;
+    private float lastUse = float.MinValue;
 
     public bool IsReady(){
         // Ready once more than duration seconds of scaled time have passed since Set.
